@@ -170,7 +170,7 @@ public class AchievementsManager : MonoBehaviour
 		NotificationsManager.addNotifications(achievementNumber);
 		SaveAchievementStatus();
 
-		int i = achievementNumber + 30;
+		int i = achievementNumber + 31;
 		instance.SetAchToServer("1", i.ToString());
 	}
 

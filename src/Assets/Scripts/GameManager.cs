@@ -167,13 +167,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public static void checkAchievements() {
-		if(AchievementsManager.gameAchievements[13].status == false && currentWickets == 10) {
+		if(AchievementsManager.gameAchievements[13].status == false && currentWickets == 0) {
 			AchievementsManager.getInstance().AchievementComplete(13);
 		}
-		else if(AchievementsManager.gameAchievements[12].status == false && currentWickets <= 7) {
+		else if(AchievementsManager.gameAchievements[12].status == false && currentWickets <= 3) {
 			AchievementsManager.getInstance ().AchievementComplete (12);
 		}
-		else if(AchievementsManager.gameAchievements[11].status == false && currentWickets <= 7) {
+		else if(AchievementsManager.gameAchievements[11].status == false && currentWickets <= 5) {
 			AchievementsManager.getInstance().AchievementComplete(11);
 		}
 

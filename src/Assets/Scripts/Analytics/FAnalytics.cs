@@ -63,6 +63,7 @@ public class FAnalytics : MonoBehaviour
 	public void SendEvent(string key, string value)
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		FirebaseAnalytics.LogEvent(key, key, value);
 	}
 
 	public static FAnalytics INSTANCE

@@ -29,12 +29,12 @@ public class MenuManager : MonoBehaviour
     }
     void OnEnable()
     {
-
+        AndroidInterface.INSTANCE.TTSinit += OnInitTTS;
     }
 
     void OnDisable()
     {
-
+        AndroidInterface.INSTANCE.TTSinit -= OnInitTTS;
     }
 
     void OnBotConnected(AndroidUnityData pdata)
@@ -153,5 +153,7 @@ public class MenuManager : MonoBehaviour
 
     public void showExitPanel()
     {
+        modeSelectionPanel.Disable(-1, 0f);
+        exitPanel.Enable(1, 0.1f);
     }
 }

@@ -51,11 +51,11 @@ public class CommercialPanel : MonoBehaviour
 		int game1Index = Random.Range (0, 2);
 		int game2Index = Random.Range (2, 4);
 
-		game1.overrideSprite = commercialGames [0];
-		game2.overrideSprite = commercialGames [2];
+		game1.overrideSprite = commercialGames [game1Index];
+		game2.overrideSprite = commercialGames [game2Index];
 
-		game1Text.text = commercialGames [0].name;
-		game2Text.text = commercialGames [2].name;
+		game1Text.text = commercialGames [game1Index].name;
+		game2Text.text = commercialGames [game2Index].name;
 	}
 
 

@@ -79,7 +79,7 @@ public class GooglyPanel : MonoBehaviour
 
 			if(AchievementsManager.gameAchievements[14].status==false)
 			{
-				AchievementsManager.getInstance().AchievementComplete(10);
+				AchievementsManager.getInstance().AchievementComplete(14);
 			}
 
 			DataManager.lifetimeScore+= GameManager.currentScore;

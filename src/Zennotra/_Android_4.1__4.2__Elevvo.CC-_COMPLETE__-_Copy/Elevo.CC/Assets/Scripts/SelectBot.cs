@@ -20,6 +20,7 @@ public class SelectBot : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
+		botList = GetComponentInChildren<Dropdown>();
 		bool haveGame = false;
 		for (int i = 0; i < UserManager.sharedInstance.USER.userGames.game.Count; i++) {
 			if(UserManager.sharedInstance.USER.userGames.game[i].gameName == AndroidInterface.INSTANCE.gameName)

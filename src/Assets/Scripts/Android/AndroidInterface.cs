@@ -1,0 +1,145 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class AndroidInterface : MonoBehaviour {
+
+	public delegate void AndroidDataEvent(AndroidUnityData audata);
+	public delegate void AndroidEvent();
+
+	public event AndroidDataEvent Robotconnect;
+	public event AndroidEvent Robotdisconnect;
+	public event AndroidEvent SpeechRecoInit;
+	public event AndroidDataEvent A2DPinit;
+	public event AndroidEvent TTSinit;
+	public event AndroidDataEvent AppUpdate;
+	public event AndroidDataEvent TTScomplete;
+
+	public List<string> botsList = new List<string>();
+	public string gameName = "Batball";
+
+	private static AndroidInterface instance;
+
+	public static AndroidInterface INSTANCE
+	{
+		get
+		{
+			if(instance == null)
+			{
+				instance = GameObject.FindObjectOfType<AndroidInterface>();
+				if(instance == null)
+				{
+					GameObject go = new GameObject("AndroidInterface");
+					instance = go.AddComponent<AndroidInterface>();
+				}
+			}
+			return instance;
+		}
+	}
+
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+		UserManager.sharedInstance.USER = JsonUtility.FromJson<User>(Activity().Call<string>("getUserData"));
+		FindRobots();
+	}
+
+	AndroidJavaObject Activity()
+	{
+		return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+	}
+
+	public int CheckLoginStatus()
+	{
+		return Activity().Call<int>("getLoginStatus");
+	}
+
+	public void CheckForUpdate(string robotName)
+	{
+		Activity().Call("checkForUpdate", gameName, Application.version);
+	}
+
+	public void RobotConnect(string robotName)
+	{
+		Activity().Call("connectRobot", robotName);
+	}
+
+	public void FindRobots()
+	{
+		botsList.Clear();
+		botsList.AddRange(Activity().Call<string[]>("getPairedRobots"));
+		if(botsList.Count == 0)
+		{
+			botsList.Add("No devices have been paired");
+		}
+	}
+
+	public void SpeakTTS(string text)
+	{
+		Activity().Call("speakTTS", text);
+	}
+
+	public void ExpressionPlay(string expression)
+	{
+		Activity().Call("playExpression", expression);
+	}
+
+	public void ImagePlay(ImageMsg msg)
+	{
+		Activity().Call("playImage", JsonUtility.ToJson(msg));
+	}
+
+	public void AtGameStart()
+	{
+		Activity().Call("atGameStart", gameName);
+	}
+
+	public void AtGameExit()
+	{
+		Activity().Call("atGameExit", gameName);
+	}
+
+	public string getBaseURL()
+	{
+		return Activity().Call<string>("getBaseURL");
+	}
+
+	AndroidUnityData Parse(string json)
+	{
+		return JsonUtility.FromJson<AndroidUnityData>(json);
+	}
+
+	public void OnRobotconnect(string json)
+	{
+		if(Robotconnect != null) Robotconnect(Parse(json));
+	}
+
+	public void OnRobotdisconnect(string json)
+	{
+		if(Robotdisconnect != null) Robotdisconnect();
+	}
+
+	public void OnSpeechRecoInit(string json)
+	{
+		if(SpeechRecoInit != null) SpeechRecoInit();
+	}
+
+	public void OnA2DPinit(string json)
+	{
+		if(A2DPinit != null) A2DPinit(Parse(json));
+	}
+
+	public void OnTTSinit(string json)
+	{
+		if(TTSinit != null) TTSinit();
+	}
+
+	public void OnAppUpdate(string json)
+	{
+		if(AppUpdate != null) AppUpdate(Parse(json));
+	}
+
+	public void OnTTScomplete(string json)
+	{
+		if(TTScomplete != null) TTScomplete(Parse(json));
+	}
+}
