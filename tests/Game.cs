@@ -36,6 +36,7 @@ static class G
 	{
 		Last = Player.Do(c);
 		All += Last;
+		Assert.DoesNotContain(UnityEngine.Engine.log, l => l.StartsWith("Exception"));
 		MatchCollection m = Regex.Matches(Last, @"flip_(\d)a");
 		if (m.Count > 0) Flip = m[^1].Groups[1].Value[0] - '0';
 		return Last;
