@@ -43,8 +43,6 @@ public static class LeanTween
 
 	public static LTDescr move(RectTransform rt, Vector2 to, float time) => Add(rt.gameObject, time, () => rt.anchoredPosition, v => rt.anchoredPosition = v, _ => to);
 
-	public static LTDescr move(GameObject g, Vector3 to, float time) => Add(g, time, () => g.transform.position, v => g.transform.position = v, _ => to);
-
 	public static LTDescr moveLocal(GameObject g, Vector3 to, float time) => Add(g, time, () => g.transform.localPosition, v => g.transform.localPosition = v, _ => to);
 
 	public static LTDescr moveLocalX(GameObject g, float x, float time) => Add(g, time, () => g.transform.localPosition, v => g.transform.localPosition = v, v => new Vector3(x, v.y, v.z));

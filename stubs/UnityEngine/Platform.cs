@@ -120,12 +120,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void DeleteAll()
-		{
-			prefs.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(prefs));
@@ -168,10 +162,6 @@ namespace UnityEngine
 		object Run(string name, object[] args) => type.GetMethods(All).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(obj, args.Select(a => a is AndroidJavaObject j ? j.obj : a).ToArray());
 
 		public T GetStatic<T>(string fieldName) => As<T>(type.GetField(fieldName, All) is { } f ? f.GetValue(null) : type.GetProperty(fieldName, All).GetValue(null));
-
-		public void CallStatic(string methodName, params object[] args) => Run(methodName, args);
-
-		public T CallStatic<T>(string methodName, params object[] args) => As<T>(Run(methodName, args));
 
 		public void Call(string methodName, params object[] args) => Run(methodName, args);
 

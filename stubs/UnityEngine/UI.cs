@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 
 		public void Play()
@@ -49,21 +48,16 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 
 	public class UnityEvent
 	{
-		List<UnityAction> calls = new();
 		public List<(Object target, string method, object arg)> persistentCalls = new();
-
-		public void AddListener(UnityAction call) => calls.Add(call);
 
 		public void AddPersistentListener(Object target, string method, object arg = null) => persistentCalls.Add((target, method, arg));
 
 		public void Invoke()
 		{
 			foreach (var (t, m, a) in persistentCalls.ToArray()) if (t) Engine.Call(t, m, a == null ? [] : [a]);
-			foreach (var c in calls.ToArray()) Engine.Try(() => c());
 		}
 
 		internal UnityEvent Copy(Func<object, object> map) => new() { persistentCalls = persistentCalls.Select(c => ((Object)map(c.target), c.method, map(c.arg))).ToList() };
@@ -106,21 +100,11 @@ namespace UnityEngine.UI
 
 		public List<OptionData> options = new();
 		public Text captionText;
-		int index;
-		public int value { get => index; set { index = value; Show(); } }
 
 		public void AddOptions(List<string> options)
 		{
 			this.options.AddRange(options.Select(s => new OptionData { text = s }));
-			Show();
+			if (this.options.Count > 0) captionText.text = this.options[0].text;
 		}
-
-		public void ClearOptions()
-		{
-			options.Clear();
-			value = 0;
-		}
-
-		void Show() => captionText.text = index < options.Count ? options[index].text : "";
 	}
 }

@@ -43,7 +43,7 @@ public class AndroidInterface : MonoBehaviour {
 		FindRobots();
 	}
 
-	AndroidJavaObject Activity()
+	public static AndroidJavaObject Activity()
 	{
 		return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
 	}

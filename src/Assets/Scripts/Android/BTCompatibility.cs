@@ -6,7 +6,7 @@ public class BTCompatibility : MonoBehaviour {
 	{
 		get
 		{
-			return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<int>("getSdkVersion") >= 21;
+			return AndroidInterface.Activity().Call<int>("getSdkVersion") >= 21;
 		}
 	}
 }
