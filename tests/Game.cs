@@ -16,6 +16,9 @@ static class G
 	public static string All = "", Last = "", Uid;
 	public static int Flip = -1;
 	static string prefs;
+	static readonly string server = Path.Combine(Path.GetTempPath(), "bb.server.json");
+
+	static G() => File.Delete(server);
 
 	public static string Start(Action<JsonNode> edit = null, bool fresh = true, int seed = 1, [CallerMemberName] string id = "")
 	{
@@ -25,7 +28,7 @@ static class G
 		edit?.Invoke(s);
 		string path = Path.Combine(Path.GetTempPath(), "bb-" + id + ".json");
 		File.WriteAllText(path, s.ToJsonString());
-		Player.Start(path, prefs = Path.Combine(Path.GetTempPath(), "bb-" + id + ".prefs.json"), fresh);
+		Player.Start(path, prefs = Path.Combine(Path.GetTempPath(), "bb-" + id + ".prefs.json"), server, fresh);
 		UnityEngine.Random.InitState(seed);
 		All = "";
 		Flip = -1;
@@ -108,7 +111,7 @@ static class G
 
 	public static void Restart([CallerMemberName] string id = "")
 	{
-		Player.Start(Path.Combine(Path.GetTempPath(), "bb-" + id + ".json"), prefs, false);
+		Player.Start(Path.Combine(Path.GetTempPath(), "bb-" + id + ".json"), prefs, server, false);
 		All = "";
 	}
 

@@ -74,7 +74,7 @@ public class Tests
 	[Fact]
 	public void SelectBotAndDisconnectPanel()
 	{
-		Start();
+		Start(s => s["robots"][0]["dropsAfter"] = 25);
 		Connect();
 		Assert.Contains("Finding available robots.", Do("click SelectBot.RefreshRobotList"));
 		Assert.Contains("click SelectBot.OnConnect", Do("wait 3"));
@@ -83,13 +83,15 @@ public class Tests
 		Assert.Contains("robot connected: Miko-Blue", o);
 		Assert.Contains("robot shows: spalsh", o);
 		Assert.DoesNotContain("BotSelection", Last);
-		Engine.Roots().SelectMany(r => r.GetComponentsInChildren<BotDisconnectPanel>(true)).Single().gameObject.SetActive(true);
-		Assert.Contains("BotDisconnectPanel: Your robot got disconnected.", Do("show"));
+		Assert.DoesNotContain("BotDisconnectPanel", Last);
+		Assert.Contains("BotDisconnectPanel: Your robot got disconnected.\n  [Close: click BotDisconnectPanel.OnClose]", Until(o => o.Contains("BotDisconnectPanel")));
 		Do("click BotDisconnectPanel.OnClose");
 		Assert.True(Engine.quit);
 
-		Start(s => s["user"]["games"][0]["flag"] = 0);
+		Start(s => { s["user"]["games"][0]["flag"] = 0; s["robots"][0]["dropsAfter"] = 0.5; });
 		Assert.Contains("BotSelection: Select your robot | Please enable game from My Miko app.", Connect());
+		Assert.Contains("DeviceNOTConnectedPanel: Could not connect", All);
+		Assert.DoesNotContain("BotDisconnectPanel", All);
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the game's server (orientdb web service): achievement and analytics rows per game and robot/user, in memory (kept across restarts, like its database).
+// Stand-in for the game's server (orientdb web service): achievement and analytics rows per game and robot/user, kept in a JSON file that outlives the game, like its database.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -16,13 +16,16 @@ public class GameServer
 	const string Success = "{\"status\":\"success\"}", Error = "{\"status\":\"error\"}";
 	static readonly Dictionary<string, int[]> achievementIds = new Dictionary<string, int[]> { ["8"] = new[] { 31, 61 } };
 	static readonly string[] counters = { "Session", "Practice_mode", "Quick_play_mode", "World_cup_mode", "Facts", "Googly_qus", "Googly_ans", "Googly_correct", "Total" };
-	static readonly Dictionary<string, int> achievements = new Dictionary<string, int>();
-	static readonly Dictionary<string, Dictionary<string, double>> analytics = new Dictionary<string, Dictionary<string, double>>();
+	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+	public Dictionary<string, int> achievements = new Dictionary<string, int>();
+	public Dictionary<string, Dictionary<string, double>> analytics = new Dictionary<string, Dictionary<string, double>>();
 	readonly HttpListener listener = new HttpListener();
+	string file;
 
-	public static GameServer Start(int port)
+	public static GameServer Start(int port, string file)
 	{
-		GameServer server = new GameServer();
+		GameServer server = File.Exists(file) ? JsonSerializer.Deserialize<GameServer>(File.ReadAllText(file), options) : new GameServer();
+		server.file = file;
 		server.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		server.listener.Start();
 		new Thread(server.Serve) { IsBackground = true }.Start();
@@ -41,7 +44,11 @@ public class GameServer
 			try
 			{
 				NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-				lock (achievements) answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), form);
+				lock (achievements)
+				{
+					answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), form);
+					if (answer == Success) File.WriteAllText(file, JsonSerializer.Serialize(this, options));
+				}
 			}
 			catch (Exception e)
 			{

@@ -35,6 +35,7 @@ public class MikoRobot
 {
 	public string name;
 	public bool inReach;
+	public float dropsAfter;
 }
 
 public class MikoApp
@@ -69,13 +70,15 @@ public class MikoApp
 
 	public void connectRobot(string name)
 	{
-		if (settings.robots.Any(r => r.name == name && r.inReach))
+		MikoRobot robot = settings.robots.FirstOrDefault(r => r.name == name && r.inReach);
+		if (robot != null)
 		{
 			Engine.shown.Add("robot connected: " + name);
 			Send(1f, "OnRobotconnect", true);
 			Send(1.5f, "OnA2DPinit", true);
 			Send(2f, "OnTTSinit", true);
 			Send(2.2f, "OnSpeechRecoInit", true);
+			if (robot.dropsAfter > 0) Send(1f + robot.dropsAfter, "OnRobotdisconnect", false);
 		}
 		else
 			Send(3f, "OnRobotconnect", false);

@@ -18,15 +18,16 @@ public static partial class Player
 
 	public static void Main(string[] args)
 	{
-		string settings = Path.Combine(AppContext.BaseDirectory, "settings.json"), prefs = "batball.prefs.json";
+		string settings = Path.Combine(AppContext.BaseDirectory, "settings.json"), prefs = "batball.prefs.json", serverFile = "batball.server.json";
 		bool fresh = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--settings") settings = args[++i];
 			else if (args[i] == "--prefs") prefs = args[++i];
+			else if (args[i] == "--server") serverFile = args[++i];
 			else if (args[i] == "--fresh") fresh = true;
 		}
-		Start(settings, prefs, fresh);
+		Start(settings, prefs, serverFile, fresh);
 		Console.Write(Screen());
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
@@ -38,14 +39,14 @@ public static partial class Player
 		server.Stop();
 	}
 
-	public static void Start(string settingsPath, string prefsPath, bool freshPrefs)
+	public static void Start(string settingsPath, string prefsPath, string serverPath, bool freshPrefs)
 	{
 		Engine.Reset();
 		if (freshPrefs) File.Delete(prefsPath);
 		PlayerPrefs.UseFile(prefsPath);
 		MikoApp.Start(settingsPath);
 		server?.Stop();
-		server = GameServer.Start(MikoApp.settings.serverPort);
+		server = GameServer.Start(MikoApp.settings.serverPort, serverPath);
 		if (!registered) AddScenes();
 		registered = true;
 		SceneManager.LoadScene("LoadingScene");

@@ -146,6 +146,9 @@ public static partial class Player
 		Add<AchievementsManager>(Go(null, "AchievementsManager"));
 		LoadPanel lp = P<LoadPanel>(Canvas(), "LoadPanel");
 		foreach (string f in new[] { "belletixLogo", "triangle", "glow", "eIText" }) F(lp, f, RT(Img(lp.gameObject, f)));
+		BotDisconnectPanel bd = P<BotDisconnectPanel>(null, "BotDisconnectPanel", true, "Your robot got disconnected.");
+		Btn(bd.gameObject, "CloseButton", bd, "OnClose", null, "Close");
+		Resources.Add("BotDisconnectPanel", bd.gameObject);
 	}
 
 	static void BotConnection()
@@ -270,8 +273,6 @@ public static partial class Player
 		sb.connectButton = Btn(sb.gameObject, "ConnectButton", sb, "OnConnect", dd, "Connect", false).gameObject;
 		sb.refreshButton = Btn(sb.gameObject, "RefreshButton", sb, "RefreshRobotList", null, "Refresh").gameObject;
 
-		BotDisconnectPanel bd = P<BotDisconnectPanel>(c, "BotDisconnectPanel", false, "Your robot got disconnected.");
-		Btn(bd.gameObject, "CloseButton", bd, "OnClose", null, "Close");
 		Notifications(c);
 	}
 

@@ -116,6 +116,7 @@ public class AndroidInterface : MonoBehaviour {
 	public void OnRobotdisconnect(string json)
 	{
 		if(Robotdisconnect != null) Robotdisconnect();
+		else Instantiate(Resources.Load("BotDisconnectPanel"));
 	}
 
 	public void OnSpeechRecoInit(string json)
