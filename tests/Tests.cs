@@ -46,6 +46,10 @@ public class Tests
 		Assert.Contains("ConnectingPanel", Do("click BluetoothMenuButton.OnClick_MenuButton Miko-Red"));
 		Assert.Contains("DeviceNOTConnectedPanel: Could not connect", Do("wait 3"));
 		Assert.DoesNotContain("robot connected", All);
+		Do("click BluetoothConnectionScreen.OnClick_TryAgainButton_DeviceNOTConnected");
+		Assert.Contains("DeviceNOTConnectedPanel: Could not connect", Do("wait 3"));
+		Assert.DoesNotContain("DeviceConnectedPanel", All + Do("wait 3"));
+		Assert.DoesNotContain("robot connected", All);
 		o = Do("click DeviceNOTConnectedPanel.OnClick_TryAgainButton_DeviceNotConnected");
 		Assert.Contains("scene: BotConnection", o);
 		Assert.Contains("SearchingDevicePanel: Searching", o);
@@ -69,6 +73,9 @@ public class Tests
 		Start(one, false);
 		Assert.Contains("robot connected: Miko-Blue", Do("wait 10"));
 		Assert.Contains("scene: MenuScene", Do("wait 5"));
+		Start(s => s["robots"] = new JsonArray(), false);
+		Assert.Contains("DeviceListPanel: Choose your robot | No devices have been paired", Do("wait 10"));
+		Assert.DoesNotContain("ConnectingPanel", All + Do("wait 5"));
 	}
 
 	[Fact]
@@ -231,6 +238,32 @@ public class Tests
 		Do("click ModeSelectionPanel.WorldCupButton");
 		Do("click WorldCupPanel.ContinueButton");
 		Assert.Equal(Table(o), Table(Do("wait 3")));
+		WorldCupManager w = WorldCupManager.getInstance();
+		Assert.All(w.groupTableA.Concat(w.groupTableB), x => Assert.Equal(x.teamName, x.flagImage?.name));
+		for (int m = 0; m < 3; m++)
+		{
+			Do("click WorldCupTablePanel.PlayButton");
+			Play();
+			Do("click MatchCompletePanel.ContinueButton");
+			Do("wait 3");
+		}
+		w = WorldCupManager.getInstance();
+		Assert.Contains("finalFinal: Final: | " + DataManager.getTeamName(w.finalMatch.teamA), Last);
+		foreach (WorldCupManager.TeamPanel[] g in new[] { w.groupTableA, w.groupTableB })
+		{
+			Assert.All(g, x => Assert.Equal((3, 3), (x.played, x.wins + x.losses)));
+			Assert.Equal(6, g.Sum(x => x.wins));
+		}
+		Restart();
+		Connect();
+		Drive("ModeSelectionPanel.PracticeButton");
+		Do("click ModeSelectionPanel.WorldCupButton");
+		Do("click WorldCupPanel.ContinueButton");
+		Do("wait 3");
+		Do("click WorldCupTablePanel.PlayButton 4");
+		Play();
+		Do("click MatchCompletePanel.ContinueButton");
+		Assert.Matches("WorldCupCompletePanel: You (Won|Lost) the World Cup!", Do("wait 3"));
 	}
 
 	[Fact]
@@ -242,6 +275,7 @@ public class Tests
 		Assert.Contains("DidYouKnowPanel: Did you know? | " + fact, o);
 		Assert.Contains("robot says: Did you know ? " + fact.Replace("ODI", "O D I").Replace("T20", "T twenty"), o);
 		Assert.DoesNotContain("ODI", string.Join("", Regex.Matches(o, "robot says: .*")));
+		Assert.Single(Regex.Matches(All + Do("wait 3"), "Did you know \\? "));
 		Assert.DoesNotContain("DidYouKnowPanel.ContinueButton", o);
 		Drive("PutBotOnFloor.ContinueButton");
 		Assert.Contains("robot says: Please put me on the floor.", All);
@@ -329,7 +363,7 @@ public class Tests
 		Do("click MatchCompletePanel.ContinueButton");
 		Do("click ModeSelectionPanel.QuickPlayButton");
 		Do("click QuickPlayPanel.PlayButton");
-		Assert.Contains($"MatchCompletePanel: {GameManager.opponentTeamName} won the match!", Googly(false));
+		Assert.Contains($"MatchCompletePanel: {GameManager.opponentTeamName} won the match! | {GameManager.opponentTeamName} defeated {GameManager.playerTeamName} by 2 runs!", Googly(false));
 
 		foreach (DataManager.Difficulty d in new[] { DataManager.Difficulty.Easy, DataManager.Difficulty.Medium, DataManager.Difficulty.Hard })
 		{
@@ -360,9 +394,10 @@ public class Tests
 		JsonArray rows = Post("orientdb/achievements/select", "iGameId", "8", "vRobotId", Uid).AsArray();
 		Assert.Equal(got.Select(n => n + 31), rows.Where(r => (int)r["status"] == 1).Select(r => (int)r["ID"]));
 		AchievementsManager.gameAchievements = new AchievementsManager.Achievement[30];
+		Post("orientdb/achievements/add", "iGameId", "8", "vRobotId", Uid, "ID", "60", "status", "1");
 		Start();
 		Do("wait 1");
-		Assert.Equal(got, Enumerable.Range(0, 30).Where(i => AchievementsManager.gameAchievements[i].status));
+		Assert.Equal(got.Append(29), Enumerable.Range(0, 30).Where(i => AchievementsManager.gameAchievements[i].status));
 		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_No_" + got[0]));
 	}
 
@@ -390,5 +425,17 @@ public class Tests
 		Assert.Contains("won the match!", Play());
 		Assert.Contains(Engine.log, l => l.StartsWith("orientdb/analytics/select "));
 		Assert.Contains(Engine.log, l => l.StartsWith("orientdb/analytics/add "));
+		Do("click MatchCompletePanel.ContinueButton");
+		Do("click ModeSelectionPanel.QuickPlayButton");
+		Do("click QuickPlayPanel.PlayButton");
+		Play();
+		float total = PlayerPrefs.GetFloat("Total");
+		Assert.InRange(total, 1, Time.realtimeSinceStartup);
+		Post("orientdb/analytics/add", "Game", "Batball", "User", Uid, "Session", "0");
+		Restart();
+		Do("wait 1");
+		row = Post("orientdb/analytics/select", "Game", "Batball", "User", Uid)[0];
+		Assert.Equal(1, (int)row["Session"]);
+		Assert.Equal(total, (double)row["Total"], 1);
 	}
 }

@@ -199,7 +199,7 @@ public class AchievementsManager : MonoBehaviour
 		{
 			if (rseponse.AsArray.Count > 0)
 			{
-				for (int i = 0; i < rseponse.AsArray.Count - 1; i++)
+				for (int i = 0; i < rseponse.AsArray.Count; i++)
 				{
 					Fields userData = new Fields();
 					userData = JsonUtility.FromJson<Fields>(rseponse.AsArray[i].ToString());

@@ -14,7 +14,7 @@ using System.Web;
 public class GameServer
 {
 	const string Success = "{\"status\":\"success\"}", Error = "{\"status\":\"error\"}";
-	static readonly Dictionary<string, int[]> achievementIds = new Dictionary<string, int[]> { ["8"] = new[] { 31, 61 } };
+	static readonly Dictionary<string, int[]> achievementIds = new Dictionary<string, int[]> { ["8"] = new[] { 31, 60 } };
 	static readonly string[] counters = { "Session", "Practice_mode", "Quick_play_mode", "World_cup_mode", "Facts", "Googly_qus", "Googly_ans", "Googly_correct", "Total" };
 	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 	public Dictionary<string, int> achievements = new Dictionary<string, int>();

@@ -335,6 +335,7 @@ namespace UnityEngine
 			pressed.Clear();
 			down.Clear();
 			Resources.assets.Clear();
+			JsonUtility.ids.Clear();
 			LeanTween.cancelAll();
 			lock (later) later.Clear();
 			time = frames = 0;

@@ -128,9 +128,34 @@ namespace UnityEngine
 
 	public static class JsonUtility
 	{
-		static JsonSerializerOptions options = new() { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowReadingFromString };
+		static JsonSerializerOptions options = new() { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowReadingFromString, Converters = { new References() } };
+		internal static List<Object> ids = new();
 		public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 		public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+
+		// As Unity does, an engine object in a plain class is written as its instance ID, which means nothing in another session.
+		class References : JsonConverterFactory
+		{
+			public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
+			public override JsonConverter CreateConverter(Type t, JsonSerializerOptions o) => (JsonConverter)Activator.CreateInstance(typeof(Reference<>).MakeGenericType(t));
+		}
+
+		class Reference<T> : JsonConverter<T> where T : Object
+		{
+			public override T Read(ref Utf8JsonReader r, Type t, JsonSerializerOptions o)
+			{
+				int id = JsonDocument.ParseValue(ref r).RootElement.GetProperty("instanceID").GetInt32();
+				return id > 0 && id <= ids.Count && ids[id - 1] ? ids[id - 1] as T : null;
+			}
+
+			public override void Write(Utf8JsonWriter w, T v, JsonSerializerOptions o)
+			{
+				if (v && !ids.Contains(v)) ids.Add(v);
+				w.WriteStartObject();
+				w.WriteNumber("instanceID", v ? ids.IndexOf(v) + 1 : 0);
+				w.WriteEndObject();
+			}
+		}
 	}
 
 	public class AsyncOperation { }
@@ -141,7 +166,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) => fields.Add(new(fieldName, value));
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 		Type type;
@@ -166,6 +191,8 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) => Run(methodName, args);
 
 		public T Call<T>(string methodName, params object[] args) => As<T>(Run(methodName, args));
+
+		public void Dispose() => obj = null;
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -176,7 +203,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		static HttpClient http = new() { Timeout = TimeSpan.FromSeconds(3) };
 		string url;
@@ -186,6 +213,8 @@ namespace UnityEngine.Networking
 		public DownloadHandler downloadHandler = new();
 
 		public static UnityWebRequest Post(string uri, WWWForm form) => new() { url = uri, form = form };
+
+		public void Dispose() => downloadHandler = null;
 
 		public AsyncOperation SendWebRequest()
 		{

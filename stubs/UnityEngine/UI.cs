@@ -106,5 +106,7 @@ namespace UnityEngine.UI
 			this.options.AddRange(options.Select(s => new OptionData { text = s }));
 			if (this.options.Count > 0) captionText.text = this.options[0].text;
 		}
+
+		public void ClearOptions() => options.Clear();
 	}
 }

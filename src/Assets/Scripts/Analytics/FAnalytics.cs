@@ -30,6 +30,7 @@ public class FAnalytics : MonoBehaviour
 	int googlyAnswered;
 	int googlyCorrect;
 	float timeSpent;
+	float timeCounted;
 
 	AnalyticsField analyticsField_Local  = new AnalyticsField();
 	AnalyticsField analyticsField_Server  = new AnalyticsField();
@@ -82,6 +83,7 @@ public class FAnalytics : MonoBehaviour
 			isFirstTime = false;
 			print("First Session event send");
 			analyticsField_Local.Session++;
+			session = analyticsField_Local.Session;
 			PlayerPrefs.SetInt("Session",session);
 			SendEvent("First Session",session.ToString());
 		}
@@ -117,15 +119,15 @@ public class FAnalytics : MonoBehaviour
 		{
 		case DataManager.GameMode.Practice:
 			analyticsField_Local.Practice_mode++;
-			SendEvent("Practice_mode",FAnalytics.INSTANCE.practiceMode.ToString());
+			SendEvent("Practice_mode",analyticsField_Local.Practice_mode.ToString());
 			break;
 		case DataManager.GameMode.QuickPlay:
 			analyticsField_Local.Quick_play_mode++;
-			SendEvent("Quick_play_mode",FAnalytics.INSTANCE.quickPlayMode.ToString());
+			SendEvent("Quick_play_mode",analyticsField_Local.Quick_play_mode.ToString());
 			break;
 		case DataManager.GameMode.WorldCup:
 			analyticsField_Local.World_cup_mode++;
-			SendEvent("World_cup_mode",FAnalytics.INSTANCE.worldCupMode.ToString());
+			SendEvent("World_cup_mode",analyticsField_Local.World_cup_mode.ToString());
 			break;
 		}
 	}
@@ -134,33 +136,34 @@ public class FAnalytics : MonoBehaviour
 	{
 		print("fact told event send");
 		analyticsField_Local.Facts++;
-		SendEvent("Facts",triviaAppeared.ToString());
+		SendEvent("Facts",analyticsField_Local.Facts.ToString());
 	}
 
 	public void GooglyQuestionAppear()
 	{
 		print("googly question appear event send");
 		analyticsField_Local.Googly_qus++;
-		SendEvent("Googly_qus",triviaAppeared.ToString());
+		SendEvent("Googly_qus",analyticsField_Local.Googly_qus.ToString());
 	}
 
 	public void GooglyQuestionAnswered()
 	{
 		print("google answer event send");
 		analyticsField_Local.Googly_ans++;
-		SendEvent("Googly_ans",googlyAnswered.ToString());
+		SendEvent("Googly_ans",analyticsField_Local.Googly_ans.ToString());
 	}
 
 	public void GooglyQuestionCorrect()
 	{
 		print("google correct event send");
 		analyticsField_Local.Googly_correct ++;
-		SendEvent("Googly_correct",googlyCorrect.ToString());
+		SendEvent("Googly_correct",analyticsField_Local.Googly_correct.ToString());
 	}
 
 	public void TotalTimeSpentInGame()
 	{
-		timeSpent += Time.realtimeSinceStartup;
+		timeSpent += Time.realtimeSinceStartup - timeCounted;
+		timeCounted = Time.realtimeSinceStartup;
 		PlayerPrefs.SetFloat("Total",timeSpent);
 		SendEvent("Total",timeSpent.ToString());
 	}
@@ -247,7 +250,7 @@ public class FAnalytics : MonoBehaviour
 		param.Add("Googly_qus",analyticsField_Local.Googly_qus.ToString());
 		param.Add("Googly_ans",analyticsField_Local.Googly_ans.ToString());
 		param.Add("Googly_correct",analyticsField_Local.Googly_correct.ToString());
-		param.Add("Total",Time.realtimeSinceStartup.ToString());
+		param.Add("Total",timeSpent.ToString());
 		param.Add("Password",UserManager.sharedInstance.USER.password);
 		param.Add("Email",UserManager.sharedInstance.USER.email);
 

@@ -38,35 +38,41 @@ public class AndroidInterface : MonoBehaviour {
 
 	void Awake()
 	{
+		if(instance != null && instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		instance = this;
 		DontDestroyOnLoad(gameObject);
-		UserManager.sharedInstance.USER = JsonUtility.FromJson<User>(Activity().Call<string>("getUserData"));
+		using(AndroidJavaObject activity = Activity()) UserManager.sharedInstance.USER = JsonUtility.FromJson<User>(activity.Call<string>("getUserData"));
 		FindRobots();
 	}
 
 	public static AndroidJavaObject Activity()
 	{
-		return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		using(AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) return player.GetStatic<AndroidJavaObject>("currentActivity");
 	}
 
 	public int CheckLoginStatus()
 	{
-		return Activity().Call<int>("getLoginStatus");
+		using(AndroidJavaObject activity = Activity()) return activity.Call<int>("getLoginStatus");
 	}
 
 	public void CheckForUpdate(string robotName)
 	{
-		Activity().Call("checkForUpdate", gameName, Application.version);
+		using(AndroidJavaObject activity = Activity()) activity.Call("checkForUpdate", gameName, Application.version);
 	}
 
 	public void RobotConnect(string robotName)
 	{
-		Activity().Call("connectRobot", robotName);
+		using(AndroidJavaObject activity = Activity()) activity.Call("connectRobot", robotName);
 	}
 
 	public void FindRobots()
 	{
 		botsList.Clear();
-		botsList.AddRange(Activity().Call<string[]>("getPairedRobots"));
+		using(AndroidJavaObject activity = Activity()) botsList.AddRange(activity.Call<string[]>("getPairedRobots"));
 		if(botsList.Count == 0)
 		{
 			botsList.Add("No devices have been paired");
@@ -75,32 +81,32 @@ public class AndroidInterface : MonoBehaviour {
 
 	public void SpeakTTS(string text)
 	{
-		Activity().Call("speakTTS", text);
+		using(AndroidJavaObject activity = Activity()) activity.Call("speakTTS", text);
 	}
 
 	public void ExpressionPlay(string expression)
 	{
-		Activity().Call("playExpression", expression);
+		using(AndroidJavaObject activity = Activity()) activity.Call("playExpression", expression);
 	}
 
 	public void ImagePlay(ImageMsg msg)
 	{
-		Activity().Call("playImage", JsonUtility.ToJson(msg));
+		using(AndroidJavaObject activity = Activity()) activity.Call("playImage", JsonUtility.ToJson(msg));
 	}
 
 	public void AtGameStart()
 	{
-		Activity().Call("atGameStart", gameName);
+		using(AndroidJavaObject activity = Activity()) activity.Call("atGameStart", gameName);
 	}
 
 	public void AtGameExit()
 	{
-		Activity().Call("atGameExit", gameName);
+		using(AndroidJavaObject activity = Activity()) activity.Call("atGameExit", gameName);
 	}
 
 	public string getBaseURL()
 	{
-		return Activity().Call<string>("getBaseURL");
+		using(AndroidJavaObject activity = Activity()) return activity.Call<string>("getBaseURL");
 	}
 
 	AndroidUnityData Parse(string json)

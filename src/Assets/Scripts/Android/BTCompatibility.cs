@@ -6,7 +6,7 @@ public class BTCompatibility : MonoBehaviour {
 	{
 		get
 		{
-			return AndroidInterface.Activity().Call<int>("getSdkVersion") >= 21;
+			using(AndroidJavaObject activity = AndroidInterface.Activity()) return activity.Call<int>("getSdkVersion") >= 21;
 		}
 	}
 }

@@ -17,17 +17,19 @@ public class WSHelper {
 			form.AddField(field.Key, field.Value.ToString());
 		}
 
-		UnityWebRequest request = UnityWebRequest.Post(AndroidInterface.INSTANCE.getBaseURL() + path, form);
-		yield return request.SendWebRequest();
+		using(UnityWebRequest request = UnityWebRequest.Post(AndroidInterface.INSTANCE.getBaseURL() + path, form))
+		{
+			yield return request.SendWebRequest();
 
-		if(request.error != null)
-		{
-			Debug.Log(path + " " + request.error);
-			callback(JSON.Parse("{}"), request.error);
-		}
-		else
-		{
-			callback(JSON.Parse(request.downloadHandler.text), null);
+			if(request.error != null)
+			{
+				Debug.Log(path + " " + request.error);
+				callback(JSON.Parse("{}"), request.error);
+			}
+			else
+			{
+				callback(JSON.Parse(request.downloadHandler.text), null);
+			}
 		}
 	}
 }

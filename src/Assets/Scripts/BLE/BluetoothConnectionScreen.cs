@@ -149,7 +149,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 		}
 
 
-	if(AndroidInterface.INSTANCE.botsList.Count == 1 && bTCompatibility.Status && BTInfo.INSTANCE.ShouldRetry())
+	if(AndroidInterface.INSTANCE.botsList.Count == 1 && AndroidInterface.INSTANCE.botsList[0] != "No devices have been paired" && bTCompatibility.Status && BTInfo.INSTANCE.ShouldRetry())
 	{
 			OnClick_MenuButton(AndroidInterface.INSTANCE.botsList[0]);
 		}
@@ -166,6 +166,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 			newitem.transform.SetParent(transform,false);
 			newitem.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 			deviceConnectedPanel = newitem;
+			connectingPanel.SetActive(false);
 		}
 		else
 		{
@@ -250,7 +251,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 	public void OnClick_TryAgainButton_DeviceNOTConnected()
 	{
 		connectingPanel.SetActive(true);
-		StartCoroutine(ShowRobotConnectedPanel());
+		StartCoroutine(Start_ConnectingToRobotProcess(clickedBtn));
 		deviceNOTConnectedPanel.SetActive(false);
 	}
 

@@ -98,6 +98,8 @@ public class WorldCupManager : MonoBehaviour
         {
             groupTableA[i] = JsonUtility.FromJson<TeamPanel>(PlayerPrefs.GetString("GroupTableA_Position_" + i));
             groupTableB[i] = JsonUtility.FromJson<TeamPanel>(PlayerPrefs.GetString("GroupTableB_Position_" + i));
+            groupTableA[i].flagImage = DataManager.getTeamFlag(groupTableA[i].team);
+            groupTableB[i].flagImage = DataManager.getTeamFlag(groupTableB[i].team);
         }
         for (int i = 0; i < 6; i++)
         {
@@ -156,7 +158,7 @@ public class WorldCupManager : MonoBehaviour
 
         currentGroupRound = PlayerPrefs.GetInt("CurrentGroupRound");
         print("Current group round " + currentGroupRound);
-        if (currentGroupRound >= 4)
+        if (currentGroupRound >= 4 && loadNextRound)
         {
             worldCupTablePanel.Disable(0);
 
@@ -410,7 +412,7 @@ public class WorldCupManager : MonoBehaviour
         else if (currentGroupRound == 2) { closestMatchDown = 2; closestMatchUp = 3; }
         else if (currentGroupRound == 3) { closestMatchDown = 4; closestMatchUp = 5; }
 
-        for (int i = closestMatchDown; i <= closestMatchUp; i++)
+        for (int i = closestMatchDown; i <= closestMatchUp && currentGroupRound <= 3; i++)
         {
             for (int j = 0; j < groupTableA.Length; j++)
             {
@@ -426,7 +428,7 @@ public class WorldCupManager : MonoBehaviour
 
         }
 
-        for (int i = 0; i < groupTableA.Length; i++)
+        for (int i = 0; i < groupTableA.Length && currentGroupRound <= 3; i++)
         {
             groupTableA[i].played = currentGroupRound;
             groupTableB[i].played = currentGroupRound;

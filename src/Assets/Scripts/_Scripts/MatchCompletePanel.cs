@@ -18,7 +18,7 @@ public class MatchCompletePanel : MonoBehaviour {
 		title += " won the match!";
 
 		string result = (GameManager.winner == "player") ? GameManager.playerTeamName + " defeated " + GameManager.opponentTeamName + " by " : GameManager.opponentTeamName + " defeated " + GameManager.playerTeamName + " by ";
-		result += (GameManager.winner == "player") ? (10 - GameManager.currentWickets) + " wickets!" : (DataManager.getTargetScore() - GameManager.currentScore) + " runs!";
+		result += (GameManager.winner == "player") ? (10 - GameManager.currentWickets) + " wickets!" : (DataManager.getTargetScore() - 1 - GameManager.currentScore) + " runs!";
 
 		titleText.text = title;
 		resultText.text = result;

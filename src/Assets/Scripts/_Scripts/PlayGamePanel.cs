@@ -232,6 +232,10 @@ public class PlayGamePanel : MonoBehaviour {
 			if (score == 2) {
 				GameManager.getInstance().character.showCharacter(Character.Type.TwoRuns);
                 AudioManager.PlaySound_TwoRuns();
+                DataManager.outCounter = 0;
+                DataManager.hit4Counter = 0;
+                DataManager.hit6Counter = 0;
+                DataManager.oneRunCounter = 0;
             }
 			else if (score == 1) {
 				GameManager.getInstance().character.showCharacter(Character.Type.OneRun);
@@ -244,6 +248,10 @@ public class PlayGamePanel : MonoBehaviour {
 			else if (score == 3) {
 				GameManager.getInstance().character.showCharacter(Character.Type.ThreeRuns);
                 AudioManager.PlaySound_ThreeRuns();
+                DataManager.outCounter = 0;
+                DataManager.hit4Counter = 0;
+                DataManager.hit6Counter = 0;
+                DataManager.oneRunCounter = 0;
             }
 			else if (score == 4) {
 				GameManager.getInstance().character.showCharacter(Character.Type.FourRuns);

@@ -26,6 +26,7 @@ public class CommercialPanel : MonoBehaviour
 	{
 		gameObject.SetActive (true);
 		AndroidInterface.INSTANCE.ExpressionPlay (Expressions.Instance.teaTime.text);
+		SetCommercials ();
 		if (delay == -1) 
 		{
 			return;
@@ -43,7 +44,6 @@ public class CommercialPanel : MonoBehaviour
 				delay+=0.03f;
 			}
 		}
-		SetCommercials ();
 	}
 
 	private void SetCommercials()

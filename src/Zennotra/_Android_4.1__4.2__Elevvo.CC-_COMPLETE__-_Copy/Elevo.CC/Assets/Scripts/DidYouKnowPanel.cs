@@ -79,7 +79,6 @@ public class DidYouKnowPanel : MonoBehaviour
 		ttsStarted = true;
 		LeanTween.delayedCall(0.7f, ()=>
 		                      {
-			AndroidInterface.INSTANCE.SpeakTTS("Did you know ? "+ DataManager.didYouKnows [DataManager.getCurrentDYKNo ()].tts );
 			AndroidInterface.INSTANCE.ExpressionPlay(Expressions.Instance.trivia.text);
 		}
 		);

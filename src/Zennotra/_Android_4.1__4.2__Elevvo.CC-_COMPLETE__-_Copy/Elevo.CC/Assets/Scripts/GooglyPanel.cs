@@ -61,6 +61,8 @@ public class GooglyPanel : MonoBehaviour
 	
 	public void AnswerButton(string answer)
 	{
+		if (isGameWon || isGameLost) return;
+
 		AudioManager.PlaySound_ButtonClick ();
 		FAnalytics.INSTANCE.GooglyQuestionAnswered ();
 

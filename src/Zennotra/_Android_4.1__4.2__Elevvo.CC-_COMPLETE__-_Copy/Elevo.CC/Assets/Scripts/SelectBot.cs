@@ -65,6 +65,7 @@ public class SelectBot : MonoBehaviour {
 			
 			if (AndroidInterface.INSTANCE.botsList.Count > 0) {
 				connectButton.gameObject.SetActive (true);
+				botList.ClearOptions ();
 				botList.AddOptions (AndroidInterface.INSTANCE.botsList);
 			} else {
 				connectingBot.text = "No robots found";
