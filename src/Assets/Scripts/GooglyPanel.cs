@@ -52,7 +52,7 @@ public class GooglyPanel : MonoBehaviour
 		//delay for action
 		LeanTween.delayedCall (0.5f, () => 
 		                       {
-			AndroidInterface.INSTANCE.SpeakTTS(correctedQuestion.ToString());
+			AndroidInterface.INSTANCE.SpeakTTS(correctedQuestion);
 			AndroidInterface.INSTANCE.ExpressionPlay(Expressions.Instance.googly.text);
 		}
 		);

@@ -128,7 +128,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 		if(AndroidInterface.INSTANCE.botsList.Count == 1 && AndroidInterface.INSTANCE.botsList[0] == "No devices have been paired")
 		{
 			print("Instantiating 1" + bluetoothMenuButtonPrefab.name);
-			GameObject newitem = Instantiate(bluetoothMenuButtonPrefab, Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject newitem = Instantiate(bluetoothMenuButtonPrefab, Vector3.zero,Quaternion.identity);
 			newitem.transform.SetParent(deviceListContent,false);
 			BluetoothMenuButton buttonscript = newitem.GetComponent<BluetoothMenuButton>();
 			buttonscript.title.text = AndroidInterface.INSTANCE.botsList[0];
@@ -140,7 +140,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 			for(int i = 0; i < AndroidInterface.INSTANCE.botsList.Count; i++)
 			{
 				print("Instantiating 2" + bluetoothMenuButtonPrefab.name);
-				GameObject newitem = Instantiate(bluetoothMenuButtonPrefab, Vector3.zero,Quaternion.identity) as GameObject;
+				GameObject newitem = Instantiate(bluetoothMenuButtonPrefab, Vector3.zero,Quaternion.identity);
 				newitem.transform.SetParent(deviceListContent,false);
 				BluetoothMenuButton buttonscript = newitem.GetComponent<BluetoothMenuButton>();
 				buttonscript.title.text = AndroidInterface.INSTANCE.botsList[i];
@@ -162,7 +162,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 		if(deviceConnectedPanel == null)
 		{
 			GameObject deviceConnectedPanelPrefab = (GameObject) Resources.Load("DeviceConnectedPanel");
-			GameObject newitem = Instantiate(deviceConnectedPanelPrefab, deviceConnectedPanelPrefab.transform.position,Quaternion.identity) as GameObject;
+			GameObject newitem = Instantiate(deviceConnectedPanelPrefab, deviceConnectedPanelPrefab.transform.position,Quaternion.identity);
 			newitem.transform.SetParent(transform,false);
 			newitem.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 			deviceConnectedPanel = newitem;
@@ -183,7 +183,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 		if(deviceNOTConnectedPanel == null)
 		{
 			GameObject deviceNOTConnectedPanelPrefab = (GameObject) Resources.Load("DeviceNOTConnectedPanel");
-			GameObject newitem = Instantiate(deviceNOTConnectedPanelPrefab, deviceNOTConnectedPanelPrefab.transform.position,Quaternion.identity) as GameObject;
+			GameObject newitem = Instantiate(deviceNOTConnectedPanelPrefab, deviceNOTConnectedPanelPrefab.transform.position,Quaternion.identity);
 			newitem.transform.SetParent(transform,false);
 			newitem.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 			deviceNOTConnectedPanel = newitem;
@@ -218,7 +218,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 		if(connectingPanel == null)
 		{
 			GameObject connectingPanelPrefab = (GameObject) Resources.Load("ConnectingPanel");
-			GameObject newitem = Instantiate(connectingPanelPrefab, connectingPanelPrefab.transform.position,Quaternion.identity) as GameObject;
+			GameObject newitem = Instantiate(connectingPanelPrefab, connectingPanelPrefab.transform.position,Quaternion.identity);
 			newitem.transform.SetParent(transform,false);
 			newitem.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 			connectingPanel = newitem;

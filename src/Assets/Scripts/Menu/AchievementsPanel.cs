@@ -22,7 +22,7 @@ public class AchievementsPanel : MonoBehaviour {
 
 			for (int i = 0; i < AchievementsManager.totalNoOfAchievements; i++) {
 
-				singleAchievementPanels [i] =  ((GameObject)Instantiate (singleAP_Prefab.gameObject, achievementBox.transform)).GetComponent<SingleAchievementPanel> ();
+				singleAchievementPanels [i] =  Instantiate (singleAP_Prefab.gameObject, achievementBox.transform).GetComponent<SingleAchievementPanel> ();
 
 				singleAchievementPanels [i].nameText.text = AchievementsManager.gameAchievements[acheived[i]].name ;
 				singleAchievementPanels [i].descriptionText.text = AchievementsManager.gameAchievements[acheived[i]].description;

@@ -13,7 +13,7 @@ public class HowToPlay : MonoBehaviour {
 			MenuManager.getInstance ().achievementsPanel.Disable (-1, 0f);
 		}
 			
-		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((float)(900 * direction), 53f);
+		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (900 * direction, 53f);
 		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (0f, 53f), 0.4f).setEase (LeanTweenType.easeOutBack).setDelay (delay);
 
 
@@ -28,7 +28,7 @@ public class HowToPlay : MonoBehaviour {
 
 	public void Disable(int direction, float delay)
 	{
-		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 ((float)(900 * direction), 53f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
+		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (900 * direction, 53f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
 			this.gameObject.SetActive(false);
 		});
 	}

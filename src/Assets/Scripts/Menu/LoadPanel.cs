@@ -10,9 +10,9 @@ public class LoadPanel : MonoBehaviour {
 
 	public void Start () {
 		showLogoAnimation ();
-		LeanTween.delayedCall (2.25f, (System.Action)(() => {
+		LeanTween.delayedCall (2.25f, () => {
 			SceneManager.LoadScene ("BotConnection");
-		}));
+		});
 	}
 
 	public void showLogoAnimation()

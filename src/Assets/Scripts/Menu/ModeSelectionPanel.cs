@@ -53,7 +53,7 @@ public class ModeSelectionPanel : MonoBehaviour {
 		practiceButtonB.interactable = true;
 		worldCupButtonB.interactable = true;
 		quickPlayButtonB.interactable = true;
-		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((float)(900 * direction), 9.4f);
+		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (900 * direction, 9.4f);
 		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (0f, 9.4f), 0.4f).setEase (LeanTweenType.easeOutBack).setDelay (delay);
 
 		DataManager.setCurrentScreen (DataManager.TypeOfScreen.ModeSelectionMenu);
@@ -77,7 +77,7 @@ public class ModeSelectionPanel : MonoBehaviour {
 
 	public void Disable(int direction, float delay)
 	{
-		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 ((float)(900 * direction), 9.4f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
+		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (900 * direction, 9.4f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
 			this.gameObject.SetActive(false);
 		});
 	}

@@ -28,7 +28,7 @@ public class PracticePanel : MonoBehaviour {
 			currentlyScanningPlayer =false;
 			titleText.text = "Select Opponent Team";
 			playerTeamButtonText.text = DataManager.getTeamName (DataManager.getTeamByNumber (playerTeam));
-			AndroidInterface.INSTANCE.SpeakTTS (playerTeamButtonText.text.ToString());
+			AndroidInterface.INSTANCE.SpeakTTS (playerTeamButtonText.text);
 
 			playerTeamButtonText.color = Color.white;
 			selectPlayerImage.color = DataManager.getTeamColor_Main (DataManager.getTeamByNumber (playerTeam));
@@ -47,7 +47,7 @@ public class PracticePanel : MonoBehaviour {
 				LeanTween.alpha (teamFlagImages [i].GetComponent<RectTransform> (), 0.5f, 0.01f);
 			}
 			opponentTeamButtonText.text = DataManager.getTeamName (DataManager.getTeamByNumber (opponentTeam));
-			AndroidInterface.INSTANCE.SpeakTTS (opponentTeamButtonText.text.ToString());
+			AndroidInterface.INSTANCE.SpeakTTS (opponentTeamButtonText.text);
 
 			opponentTeamButtonText.color = Color.white;
 			selectOpponentImage.color = DataManager.getTeamColor_Main (DataManager.getTeamByNumber (opponentTeam));
@@ -133,7 +133,7 @@ public class PracticePanel : MonoBehaviour {
 		MenuManager.getInstance ().gameBG.gameObject.SetActive (true);
 		LeanTween.alpha(MenuManager.getInstance ().gameBG, 1, 0.3f).setEase(LeanTweenType.easeInOutQuad) ;
 
-		AndroidInterface.INSTANCE.SpeakTTS (playerTeamButtonText.text.ToString()+" verses "+opponentTeamButtonText.text.ToString());
+		AndroidInterface.INSTANCE.SpeakTTS (playerTeamButtonText.text+" verses "+opponentTeamButtonText.text);
 
 		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2(-900, -38.7f), 0.3f).setEase (LeanTweenType.easeInOutQuad).setOnComplete (() => {
 			UnityEngine.SceneManagement.SceneManager.LoadScene ("GameScene");
@@ -207,7 +207,7 @@ public class PracticePanel : MonoBehaviour {
 	public void Enable(int direction, float delay)
 	{	init ();
 		this.gameObject.SetActive (true);
-		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((float)(900 * direction), -38.7f);
+		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (900 * direction, -38.7f);
 		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (0, -38.7f), 0.4f).setEase (LeanTweenType.easeOutBack).setDelay (delay);
 
 		DataManager.setCurrentScreen (DataManager.TypeOfScreen.PracticeMenu);
@@ -227,7 +227,7 @@ public class PracticePanel : MonoBehaviour {
 
 	public void Disable(int direction, float delay)
 	{
-		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 ((float)(900 * direction), -38.7f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
+		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (900 * direction, -38.7f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
 			this.gameObject.SetActive(false);
 		});
 	}

@@ -69,7 +69,7 @@ public class WorldCupPanel : MonoBehaviour {
 	public void Enable(int direction, float delay)
 	{	init ();
 		this.gameObject.SetActive (true);
-		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((float)(900 * direction), -38.7f);
+		this.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (900 * direction, -38.7f);
 		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (0, -38.7f), 0.4f).setEase (LeanTweenType.easeOutBack).setDelay (delay);
 
 		DataManager.setCurrentScreen (DataManager.TypeOfScreen.WorldCupMenu);
@@ -88,7 +88,7 @@ public class WorldCupPanel : MonoBehaviour {
 
 	public void Disable(int direction, float delay)
 	{
-		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 ((float)(900 * direction), -38.7f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
+		LeanTween.move (this.GetComponent<RectTransform> (), new Vector2 (900 * direction, -38.7f), 0.4f).setEase (LeanTweenType.easeInOutQuad).setDelay (delay).setOnComplete (() => {
 			this.gameObject.SetActive(false);
 		});
 	}
