@@ -170,8 +170,7 @@ public class AchievementsManager : MonoBehaviour
 		NotificationsManager.addNotifications(achievementNumber);
 		SaveAchievementStatus();
 
-		int i = achievementNumber + 31;
-		instance.SetAchToServer("1", i.ToString());
+		instance.SetAchToServer("1", (achievementNumber + 31).ToString());
 	}
 
 	IEnumerator GetAchFromServer()
@@ -201,8 +200,7 @@ public class AchievementsManager : MonoBehaviour
 			{
 				for (int i = 0; i < rseponse.AsArray.Count; i++)
 				{
-					Fields userData = new Fields();
-					userData = JsonUtility.FromJson<Fields>(rseponse.AsArray[i].ToString());
+					Fields userData = JsonUtility.FromJson<Fields>(rseponse.AsArray[i].ToString());
 					ad.acheivements.Add(userData);
 					SyncAchievements(i, userData);
 				}
@@ -238,9 +236,8 @@ public class AchievementsManager : MonoBehaviour
 		}
 		print(AchievementsManager.gameAchievements[i].status + AchievementsManager.gameAchievements.Length.ToString());
 		AchievementsManager.gameAchievements[i].status = unlocke;
-		int h = unlocke ? 1 : 0;
 
-		PlayerPrefs.SetInt("Achievement_No_" + i.ToString(), h);
+		PlayerPrefs.SetInt("Achievement_No_" + i.ToString(), unlocke ? 1 : 0);
 		StartCoroutine(UpdateOnServer(i, unlocke));
 	}
 

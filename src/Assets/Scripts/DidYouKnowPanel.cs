@@ -14,18 +14,15 @@ public class DidYouKnowPanel : MonoBehaviour
 	public void init()
 	{
 		string[] s = DataManager.didYouKnows [DataManager.getCurrentDYKNo ()].fact.Split (' ');
-		string correctedFacts = string.Empty;
 		for (int i =0; i<s.Length; i++) {
 			if(DataManager.getInstance().WORDS_DATA.ContainsKey(s[i]))
 			{
-				string val = string.Empty;
-				val = DataManager.getInstance().WORDS_DATA[s[i]];
-				s[i] = val;
-				print(val);
+				s[i] = DataManager.getInstance().WORDS_DATA[s[i]];
+				print(s[i]);
 			}
 		}
 
-		correctedFacts = string.Join(" ", s);
+		string correctedFacts = string.Join(" ", s);
 
 		ttsStarted = true;
 		LeanTween.delayedCall(0.2f, ()=>

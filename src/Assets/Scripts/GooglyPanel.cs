@@ -19,19 +19,15 @@ public class GooglyPanel : MonoBehaviour
 	{
 		string[] q = DataManager.didYouKnows [DataManager.getCurrentDYKNo ()].question.Split (' ');
 
-		string correctedQuestion = string.Empty;
-
 		for (int i =0; i<q.Length; i++) {
 			if(DataManager.getInstance().WORDS_DATA.ContainsKey(q[i]))
 			{
-				string val = string.Empty;
-				val = DataManager.getInstance().WORDS_DATA[q[i]];
-				q[i] = val;
-				print(val);
+				q[i] = DataManager.getInstance().WORDS_DATA[q[i]];
+				print(q[i]);
 			}
 		}
 		
-		correctedQuestion = string.Join(" ", q);
+		string correctedQuestion = string.Join(" ", q);
 
 		questionText.text = DataManager.didYouKnows [DataManager.getCurrentDYKNo ()].question;
 

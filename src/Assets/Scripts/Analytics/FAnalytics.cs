@@ -63,7 +63,6 @@ public class FAnalytics : MonoBehaviour
 
 	public void SendEvent(string key, string value)
 	{
-		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		FirebaseAnalytics.LogEvent(key, key, value);
 	}
 

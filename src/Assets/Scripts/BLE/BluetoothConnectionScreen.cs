@@ -76,8 +76,7 @@ public class BluetoothConnectionScreen : MonoBehaviour {
 	{
 		print(response.ToString());
 		
-		UserGames info = new UserGames();
-		info = JsonUtility.FromJson<UserGames>(response.ToString());
+		UserGames info = JsonUtility.FromJson<UserGames>(response.ToString());
 
 		int index = UserManager.sharedInstance.USER.userGames.game.FindIndex(f => f.gameName.Trim() == AndroidInterface.INSTANCE.gameName);
 		if(System.Convert.ToDouble(info.game[index].GameVersion) > System.Convert.ToDouble(Application.version))

@@ -172,7 +172,6 @@ public class PlayGamePanel : MonoBehaviour {
             DataManager.oneRunCounter = 0;
             GameManager.currentBalls++;
         } else if (score == 8) {
-			float probablity = Random.Range (0f, 1f);
 			resultText.text = "Leg Byes! You scored " + (1) + " runs.";
 			GameManager.currentScore = GameManager.currentScore + 1;
             GameManager.getInstance().currentOverPanel.assignScore("LBye");
@@ -187,7 +186,6 @@ public class PlayGamePanel : MonoBehaviour {
             DataManager.oneRunCounter++;
 			GameManager.currentBalls++;
 		} else if (score == 7) {
-			float probablity = Random.Range (0f, 1f);
 			resultText.text = "It was a No ball.";
 			GameManager.currentScore += 1;
             DataManager.outCounter = 0;
@@ -199,7 +197,6 @@ public class PlayGamePanel : MonoBehaviour {
 			GameManager.getInstance().character.showCharacter(Character.Type.NoBall);
             AudioManager.PlaySound_NoBall();
         } else if (score == 5) {
-			float probablity = Random.Range (0f, 1f);
 			resultText.text = "It was a dot ball.";
             GameManager.getInstance().currentOverPanel.assignScore("0");
 
@@ -212,7 +209,6 @@ public class PlayGamePanel : MonoBehaviour {
             DataManager.oneRunCounter = 0;
             GameManager.currentBalls++;
 		} else if (score == 9) {
-			float probablity = Random.Range (0f, 1f);
 			resultText.text = "It was a wide ball.";
 			GameManager.currentScore ++;
 

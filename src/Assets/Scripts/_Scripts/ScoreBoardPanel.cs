@@ -9,7 +9,6 @@ public class ScoreBoardPanel : MonoBehaviour {
 
     public void init()
     {
-        int tempRuns = DataManager.getTargetBalls() - GameManager.currentBalls < 0 ? 0 : DataManager.getTargetBalls() - GameManager.currentBalls;
 		teamNameText.text = GameManager.playerTeamName + ": ";
 		teamScoreText.text = "" + (GameManager.currentScore);
         wicketsText.text = "" + (GameManager.currentWickets);
