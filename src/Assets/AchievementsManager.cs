@@ -178,29 +178,29 @@ public class AchievementsManager : MonoBehaviour
 		Dictionary<string, object> t = new Dictionary<string, object>();
 		t.Add("iGameId", "8");
 		t.Add("vRobotId", UserManager.sharedInstance.USER.parent_user_id);
-		yield return StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/select", t, GetAcheivments));
+		yield return StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/select", t, GetAchievements));
 	}
-	void SetAchToServer(string id, string status)
+	void SetAchToServer(string status, string id)
 	{
 		Dictionary<string, object> fieldForServer = new Dictionary<string, object>();
 		fieldForServer.Add("iGameId", "8");
 		fieldForServer.Add("vRobotId", UserManager.sharedInstance.USER.parent_user_id);
-		fieldForServer.Add("ID", status);
-		fieldForServer.Add("status", id);
-		print(status);
-		StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/add", fieldForServer, SetAcheivments));
+		fieldForServer.Add("ID", id);
+		fieldForServer.Add("status", status);
+		print(id);
+		StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/add", fieldForServer, SetAchievements));
 	}
 
-	void GetAcheivments(JSONNode rseponse, string error)
+	void GetAchievements(JSONNode response, string error)
 	{
 		AcheivementData ad = new AcheivementData();
 		try
 		{
-			if (rseponse.AsArray.Count > 0)
+			if (response.AsArray.Count > 0)
 			{
-				for (int i = 0; i < rseponse.AsArray.Count; i++)
+				for (int i = 0; i < response.AsArray.Count; i++)
 				{
-					Fields userData = JsonUtility.FromJson<Fields>(rseponse.AsArray[i].ToString());
+					Fields userData = JsonUtility.FromJson<Fields>(response.AsArray[i].ToString());
 					ad.acheivements.Add(userData);
 					SyncAchievements(i, userData);
 				}
@@ -212,49 +212,49 @@ public class AchievementsManager : MonoBehaviour
 		}
 	}
 
-	void SetAcheivments(JSONNode reponse, string error)
+	void SetAchievements(JSONNode response, string error)
 	{
-		print(reponse);
+		print(response);
 	}
 
 	public void SyncAchievements(int i, Fields f)
 	{
 
 		bool serverStatus = (f.status.Equals(1)) ? true : false;
-		int getPlayerPrefsData = (!PlayerPrefs.HasKey("Achievement_No_" + i)) ? 0 : PlayerPrefs.GetInt("Achievement_No_" + i);
+		int playerPrefsData = (!PlayerPrefs.HasKey("Achievement_No_" + i)) ? 0 : PlayerPrefs.GetInt("Achievement_No_" + i);
 
-		bool localStatus = (getPlayerPrefsData == 1) ? true : false;
+		bool localStatus = (playerPrefsData == 1) ? true : false;
 
 		print(f.status + "\t" + serverStatus);
 
-		bool unlocke;
+		bool unlocked;
 		if (serverStatus || localStatus) {
-			unlocke = true;
+			unlocked = true;
 		}
 		else {
-			unlocke = false;
+			unlocked = false;
 		}
 		print(AchievementsManager.gameAchievements[i].status + AchievementsManager.gameAchievements.Length.ToString());
-		AchievementsManager.gameAchievements[i].status = unlocke;
+		AchievementsManager.gameAchievements[i].status = unlocked;
 
-		PlayerPrefs.SetInt("Achievement_No_" + i.ToString(), unlocke ? 1 : 0);
-		StartCoroutine(UpdateOnServer(i, unlocke));
+		PlayerPrefs.SetInt("Achievement_No_" + i.ToString(), unlocked ? 1 : 0);
+		StartCoroutine(UpdateOnServer(i, unlocked));
 	}
 
-	IEnumerator UpdateOnServer(int x, bool unlocke)
+	IEnumerator UpdateOnServer(int x, bool unlocked)
 	{
-		print("Update On Server" + unlocke);
-		if (unlocke)
+		print("Update On Server" + unlocked);
+		if (unlocked)
 		{
 			Dictionary<string, object> fieldForServer = new Dictionary<string, object>();
 			fieldForServer.Add("iGameId", "8");
 			fieldForServer.Add("vRobotId", UserManager.sharedInstance.USER.parent_user_id);
 			fieldForServer.Add("ID", (x + 31).ToString());
 			fieldForServer.Add("status", "1");
-			yield return StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/add", fieldForServer, somefunc));
+			yield return StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/achievements/add", fieldForServer, UpdateOnServerCallback));
 		}
 	}
-	void somefunc(JSONNode jn, string err)
+	void UpdateOnServerCallback(JSONNode jn, string err)
 	{
 	}
 }

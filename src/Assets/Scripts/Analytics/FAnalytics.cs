@@ -264,13 +264,13 @@ public class BinaryData
 {
 	public byte[] bytes;
 	public string fileName;
-	public string memeType;
+	public string mimeType;
 
-	public BinaryData(byte[] bytes,string fileName,string memeType)
+	public BinaryData(byte[] bytes,string fileName,string mimeType)
 	{
 		this.bytes = bytes;
 		this.fileName = fileName;
-		this.memeType = memeType;
+		this.mimeType = mimeType;
 	}
 
 }

@@ -18,7 +18,7 @@ public class AchievementsPanel : MonoBehaviour {
 			singleAchievementPanels = new SingleAchievementPanel[AchievementsManager.totalNoOfAchievements];
 
 			achievementBox.GetComponent<RectTransform> ().sizeDelta = new Vector2(595f, 92 * AchievementsManager.totalNoOfAchievements);
-			SortAcheivements();
+			SortAchievements();
 
 			for (int i = 0; i < AchievementsManager.totalNoOfAchievements; i++) {
 
@@ -47,7 +47,7 @@ public class AchievementsPanel : MonoBehaviour {
 		}
 	}
 
-	private void SortAcheivements(){
+	private void SortAchievements(){
 
 		acheived = new List<int> ();
 		for (int i = 0; i < AchievementsManager.totalNoOfAchievements; i++){

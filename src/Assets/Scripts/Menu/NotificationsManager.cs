@@ -67,9 +67,9 @@ public class NotificationsManager : MonoBehaviour
     {
         IEnumerator<int> enumerator = notifList.GetEnumerator();
         enumerator.MoveNext();
-        int little = enumerator.Current;
-        nameText.text = "Achievement Complete: " + AchievementsManager.gameAchievements[little].name;
-        descriptionText.text = AchievementsManager.gameAchievements[little].description;
+        int achievementNumber = enumerator.Current;
+        nameText.text = "Achievement Complete: " + AchievementsManager.gameAchievements[achievementNumber].name;
+        descriptionText.text = AchievementsManager.gameAchievements[achievementNumber].description;
         LeanTween.value(
                     notificationBar.gameObject,
                     notifBarInActivePosition,
@@ -85,7 +85,7 @@ public class NotificationsManager : MonoBehaviour
                             notifBarInActivePosition,
                             0.65f).setDelay(2).setEase(LeanTweenType.easeInOutQuad)
                             .setOnUpdate((Vector2 newValue) => { notificationBar.anchoredPosition = newValue; })
-                            .setOnComplete(() => { notifInProgress = false; notifList.Remove(little); })
+                            .setOnComplete(() => { notifInProgress = false; notifList.Remove(achievementNumber); })
                         ;
                     })
                     ;

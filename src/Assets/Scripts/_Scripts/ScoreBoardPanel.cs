@@ -23,8 +23,8 @@ public class ScoreBoardPanel : MonoBehaviour {
 		wicketsText.text = "" + (GameManager.currentWickets);
         ballsText.text = GameManager.getCurrentOvers() + "";
         int tempRuns = DataManager.getTargetScore() - GameManager.currentScore < 0 ? 0 : DataManager.getTargetScore() - GameManager.currentScore;
-        int tempBallz = DataManager.getTargetBalls() - GameManager.currentBalls < 0 ? 0 : DataManager.getTargetBalls() - GameManager.currentBalls;
-        requiredText.text = tempRuns + " runs in " + tempBallz + " balls";
+        int tempBalls = DataManager.getTargetBalls() - GameManager.currentBalls < 0 ? 0 : DataManager.getTargetBalls() - GameManager.currentBalls;
+        requiredText.text = tempRuns + " runs in " + tempBalls + " balls";
     }
 
     public void Enable(float delay)
