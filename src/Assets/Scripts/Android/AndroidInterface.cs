@@ -45,34 +45,44 @@ public class AndroidInterface : MonoBehaviour {
 		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
-		using(AndroidJavaObject activity = Activity()) UserManager.sharedInstance.USER = JsonUtility.FromJson<User>(activity.Call<string>("getUserData"));
+		UserManager.sharedInstance.USER = JsonUtility.FromJson<User>(Call<string>("getUserData"));
 		FindRobots();
 	}
 
-	public static AndroidJavaObject Activity()
+	static AndroidJavaObject Activity()
 	{
 		using(AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) return player.GetStatic<AndroidJavaObject>("currentActivity");
 	}
 
+	public static void Call(string methodName, params object[] args)
+	{
+		using(AndroidJavaObject activity = Activity()) activity.Call(methodName, args);
+	}
+
+	public static T Call<T>(string methodName, params object[] args)
+	{
+		using(AndroidJavaObject activity = Activity()) return activity.Call<T>(methodName, args);
+	}
+
 	public int CheckLoginStatus()
 	{
-		using(AndroidJavaObject activity = Activity()) return activity.Call<int>("getLoginStatus");
+		return Call<int>("getLoginStatus");
 	}
 
 	public void CheckForUpdate(string robotName)
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("checkForUpdate", gameName, Application.version);
+		Call("checkForUpdate", gameName, Application.version);
 	}
 
 	public void RobotConnect(string robotName)
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("connectRobot", robotName);
+		Call("connectRobot", robotName);
 	}
 
 	public void FindRobots()
 	{
 		botsList.Clear();
-		using(AndroidJavaObject activity = Activity()) botsList.AddRange(activity.Call<string[]>("getPairedRobots"));
+		botsList.AddRange(Call<string[]>("getPairedRobots"));
 		if(botsList.Count == 0)
 		{
 			botsList.Add("No devices have been paired");
@@ -81,32 +91,32 @@ public class AndroidInterface : MonoBehaviour {
 
 	public void SpeakTTS(string text)
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("speakTTS", text);
+		Call("speakTTS", text);
 	}
 
 	public void ExpressionPlay(string expression)
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("playExpression", expression);
+		Call("playExpression", expression);
 	}
 
 	public void ImagePlay(ImageMsg msg)
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("playImage", JsonUtility.ToJson(msg));
+		Call("playImage", JsonUtility.ToJson(msg));
 	}
 
 	public void AtGameStart()
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("atGameStart", gameName);
+		Call("atGameStart", gameName);
 	}
 
 	public void AtGameExit()
 	{
-		using(AndroidJavaObject activity = Activity()) activity.Call("atGameExit", gameName);
+		Call("atGameExit", gameName);
 	}
 
 	public string getBaseURL()
 	{
-		using(AndroidJavaObject activity = Activity()) return activity.Call<string>("getBaseURL");
+		return Call<string>("getBaseURL");
 	}
 
 	AndroidUnityData Parse(string json)

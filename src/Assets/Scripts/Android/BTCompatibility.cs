@@ -6,7 +6,7 @@ public class BTCompatibility : MonoBehaviour {
 	{
 		get
 		{
-			using(AndroidJavaObject activity = AndroidInterface.Activity()) return activity.Call<int>("getSdkVersion") >= 21;
+			return AndroidInterface.Call<int>("getSdkVersion") >= 21;
 		}
 	}
 }
