@@ -88,27 +88,9 @@ public class FAnalytics : MonoBehaviour
 		}
 		TotalTimeSpentInGame();
 
-		Dictionary<string, object> param = new Dictionary<string, object> ();
-
-		param.Add("Game","Batball");
-		param.Add("User",UserManager.sharedInstance.USER.parent_user_id);
-		param.Add("Session",analyticsField_Local.Session.ToString());
-		param.Add("Practice_mode",analyticsField_Local.Practice_mode.ToString());
-		param.Add("Quick_play_mode",analyticsField_Local.Quick_play_mode.ToString());
-		param.Add("World_cup_mode",analyticsField_Local.World_cup_mode.ToString());
-		param.Add("Facts",analyticsField_Local.Facts.ToString());
-		param.Add("Googly_qus",analyticsField_Local.Googly_qus.ToString());
-		param.Add("Googly_ans",analyticsField_Local.Googly_ans.ToString());
-		param.Add("Googly_correct",analyticsField_Local.Googly_correct.ToString());
-		param.Add("Total",timeSpent.ToString());
-		param.Add("Password",UserManager.sharedInstance.USER.password);
-		param.Add("Email",UserManager.sharedInstance.USER.email);
-
-		print("Sending data " + param.Count);
-
 		string json = JsonUtility.ToJson(analyticsField_Local);
 		PlayerPrefs.SetString(batBallAnalytics,json);
-        StartCoroutine(WSHelper.sharedInstance.getResponseFromURl("orientdb/analytics/add",param,Callback));
+		SendLocalDataToServer();
 	}
 
 	public void ModePlayed(DataManager.GameMode gameMode)
